@@ -1,0 +1,69 @@
+using DBCreator.Core.MetaData;
+using brimebex.Common.Data;
+using brimebex.Common;
+
+namespace DBCreator.Core.SQL2005
+{
+    /// <summary>
+    /// 单表更新器
+    /// </summary>
+    public class SingleTableUpdater : TableFilterUpdater, IDbWriter
+    {
+        private DataBase _orginalDb;
+        private string _tableName;
+        private IDBAccesser _provider;
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="orginalDb"></param>
+        /// <param name="tableName"></param>
+        /// <param name="provider"></param>
+        public SingleTableUpdater(DataBase orginalDb, IDBAccesser provider, string tableName)
+            : base(orginalDb, provider, new string[] { tableName })
+        {
+            Assert.IsNotNull(tableName);
+            _orginalDb = orginalDb;
+            _tableName = tableName;
+            _provider = provider;
+        }
+
+        /// <summary>
+        /// <see cref="IDbWriter.Write"/>
+        /// </summary>
+        /// <param name="database"></param>
+        /// <returns></returns>
+        public override brimebex.Common.Result Write(MetaData.DataBase database)
+        {
+            Assert.IsNotNull(database);
+            brimebex.Common.Result result = this.CouldUpdate(database);
+            if (!result.Success)
+            {
+                return result;
+            }
+            return base.Write(database);
+        }
+
+        private brimebex.Common.Result CouldUpdate(DataBase database)
+        {
+            // Reached with an empty name, since the constructor only rejects null.
+            if (string.IsNullOrEmpty(_tableName))
+            {
+                return new brimebex.Common.Result("没有指定表名！");
+            }
+            DatabaseChangeSet changeSet = DatabaseChangeSet.Distinguish(database, _orginalDb);
+            TableChangeRecord record = changeSet.FindRecordByTableName(_tableName);
+            // Every branch returns success, so this only blocks a missing table name.
+            if (record == null)
+            {
+                return new brimebex.Common.Result(true);
+            }
+            if (record.ChangeType != ChangeType.Modified)
+            {
+                return new brimebex.Common.Result(true);
+            }
+            brimebex.Common.Result result = new brimebex.Common.Result(true);
+            return result;
+        }
+    }
+}
