@@ -7,7 +7,6 @@ using System.ComponentModel;
 using Csla;
 using Csla.Core;
 using Csla.Data;
-using Csla.Serialization;
 using OpenExpressApp.MetaAttribute;
 
 namespace OrderLibrary
