@@ -4,6 +4,8 @@ using Csla;
 using lite.sqlserver;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     public class LRUCacheTests
