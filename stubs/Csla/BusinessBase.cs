@@ -14,7 +14,7 @@ namespace Csla
         public string Name { get; private set; }
     }
 
-    public abstract class BusinessBase<T> : Core.BusinessBase where T : BusinessBase<T>
+    public abstract class BusinessBase<T> : Core.BusinessBase, ISavable where T : BusinessBase<T>
     {
         private readonly ValidationRules _validationRules = new ValidationRules();
 
@@ -64,6 +64,11 @@ namespace Csla
             if (IsChild) throw new System.NotSupportedException("A child object is saved by its parent.");
             DataPortal.Update(this);
             return (T)this;
+        }
+
+        object ISavable.Save()
+        {
+            return Save();
         }
 
         protected virtual void DataPortal_Create()

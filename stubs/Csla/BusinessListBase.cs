@@ -13,6 +13,11 @@ namespace Csla
     {
         private readonly List<C> _deletedList = new List<C>();
 
+        protected BusinessListBase()
+        {
+            AllowNew = true;
+        }
+
         protected internal object Parent { get; private set; }
 
         public bool IsDirty
@@ -24,6 +29,16 @@ namespace Csla
         {
             foreach (var item in items.ToList())
                 Add(item);
+        }
+
+        /// <summary>
+        /// AddNew creates a new child through the data portal.
+        /// </summary>
+        protected override object AddNewCore()
+        {
+            var item = DataPortal.CreateChild<C>();
+            Add(item);
+            return item;
         }
 
         protected override void InsertItem(int index, C item)

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
-using System.Data.Common;
 using System.Transactions;
 
 namespace Csla.Data
@@ -16,11 +15,13 @@ namespace Csla.Data
 
         private readonly string _name;
         private int _refCount;
+        private Enlistment _enlistment;
 
         /// <summary>
         /// Opens the connection of the config's connection-string entry <paramref name="name"/>.
-        /// Its providerName may name the ADO.NET connection type to use instead of C; such a
-        /// connection joins the ambient TransactionScope explicitly.
+        /// Its providerName may name the ADO.NET connection type to use instead of C. Such a
+        /// connection (Microsoft.Data.Sqlite's cannot enlist itself) joins the ambient
+        /// TransactionScope through a local transaction that the scope commits or rolls back.
         /// </summary>
         private ConnectionManager(string name)
         {
@@ -33,7 +34,10 @@ namespace Csla.Data
             Connection.ConnectionString = settings.ConnectionString;
             Connection.Open();
             if (providerType && Transaction.Current != null)
-                ((DbConnection)Connection).EnlistTransaction(Transaction.Current);
+            {
+                _enlistment = new Enlistment(Connection);
+                Transaction.Current.EnlistVolatile(_enlistment, EnlistmentOptions.None);
+            }
         }
 
         public IDbConnection Connection { get; private set; }
@@ -55,7 +59,46 @@ namespace Csla.Data
         {
             if (--_refCount > 0) return;
             _managers.Remove(_name);
-            Connection.Close();
+            if (_enlistment == null) Connection.Close();
+        }
+
+        /// <summary>
+        /// Ends the connection's local transaction as the scope ends, then closes the connection.
+        /// </summary>
+        private class Enlistment : IEnlistmentNotification
+        {
+            private readonly IDbConnection _connection;
+            private readonly IDbTransaction _transaction;
+
+            public Enlistment(IDbConnection connection)
+            {
+                _connection = connection;
+                _transaction = connection.BeginTransaction();
+            }
+
+            public void Prepare(PreparingEnlistment preparingEnlistment)
+            {
+                preparingEnlistment.Prepared();
+            }
+
+            public void Commit(System.Transactions.Enlistment enlistment)
+            {
+                _transaction.Commit();
+                _connection.Close();
+                enlistment.Done();
+            }
+
+            public void Rollback(System.Transactions.Enlistment enlistment)
+            {
+                _transaction.Rollback();
+                _connection.Close();
+                enlistment.Done();
+            }
+
+            public void InDoubt(System.Transactions.Enlistment enlistment)
+            {
+                Rollback(enlistment);
+            }
         }
     }
 }

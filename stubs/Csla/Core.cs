@@ -121,6 +121,14 @@ namespace Csla.Core
         }
     }
 
+    /// <summary>
+    /// A root object that saves itself.
+    /// </summary>
+    public interface ISavable
+    {
+        object Save();
+    }
+
     public interface IPropertyInfo
     {
         string Name { get; }
