@@ -1,0 +1,9 @@
+namespace DBCreator.Core.MetaData
+{
+    public enum ChangeType
+    {
+        Added,
+        Removed,
+        Modified
+    }
+}
