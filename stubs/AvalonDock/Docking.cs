@@ -1,6 +1,7 @@
 // Stand-in for AvalonDock: a docking manager whose panes sit side by side in resizable panels and
 // can be hidden away, written from the forms' XAML and code.
 using System;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -23,7 +24,7 @@ namespace AvalonDock
 
     /// <summary>
     /// Lays its children out in a row (Horizontal) or a column (Vertical) with a splitter between
-    /// each two, so the user can resize them.
+    /// each two, so the user can resize them; a collapsed child gives up its share.
     /// </summary>
     public class ResizingPanel : Grid
     {
@@ -42,26 +43,31 @@ namespace AvalonDock
                     if (horizontal) splitter.Width = 4; else splitter.Height = 4;
                     AddCell(splitter, GridLength.Auto, horizontal);
                 }
-                AddCell(children[i], new GridLength(1, GridUnitType.Star), horizontal);
+                var child = children[i];
+                var definition = AddCell(child, new GridLength(1, GridUnitType.Star), horizontal);
+                DependencyPropertyDescriptor.FromProperty(VisibilityProperty, typeof(UIElement)).AddValueChanged(child, (s, args) =>
+                    definition.SetValue(horizontal ? ColumnDefinition.WidthProperty : RowDefinition.HeightProperty,
+                        new GridLength(child.Visibility == Visibility.Visible ? 1 : 0, GridUnitType.Star)));
             }
         }
 
-        private void AddCell(UIElement element, GridLength size, bool horizontal)
+        private DefinitionBase AddCell(UIElement element, GridLength size, bool horizontal)
         {
-            int index;
+            DefinitionBase definition;
             if (horizontal)
             {
-                ColumnDefinitions.Add(new ColumnDefinition { Width = size });
-                index = ColumnDefinitions.Count - 1;
-                SetColumn(element, index);
+                definition = new ColumnDefinition { Width = size };
+                ColumnDefinitions.Add((ColumnDefinition)definition);
+                SetColumn(element, ColumnDefinitions.Count - 1);
             }
             else
             {
-                RowDefinitions.Add(new RowDefinition { Height = size });
-                index = RowDefinitions.Count - 1;
-                SetRow(element, index);
+                definition = new RowDefinition { Height = size };
+                RowDefinitions.Add((RowDefinition)definition);
+                SetRow(element, RowDefinitions.Count - 1);
             }
             if (!Children.Contains(element)) Children.Add(element);
+            return definition;
         }
     }
 

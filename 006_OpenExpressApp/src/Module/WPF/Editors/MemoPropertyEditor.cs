@@ -23,7 +23,7 @@ namespace OpenExpressApp.Module.WPF.Editors
                 DialogTitle = "编辑" + this.PropertyInfo.Label,
                 DialogSize = new Size(600, 400),
                 HideOkCancelButtons = this.IsReadOnly
-            });
+            }, null);
             // The text is written back only when the dialog is confirmed and the editor is
             // editable, so a read-only view never changes the value.
             if(result.Value && !this.IsReadOnly)
