@@ -20,19 +20,19 @@ namespace brimebex.Common
         protected override void InsertItem(int index, T item)
         {
             base.InsertItem(index, item);
-            Count(item, 1);
+            Track(item, 1);
         }
 
         protected override void SetItem(int index, T item)
         {
-            Count(this[index], -1);
+            Track(this[index], -1);
             base.SetItem(index, item);
-            Count(item, 1);
+            Track(item, 1);
         }
 
         protected override void RemoveItem(int index)
         {
-            Count(this[index], -1);
+            Track(this[index], -1);
             base.RemoveItem(index);
         }
 
@@ -43,7 +43,7 @@ namespace brimebex.Common
             _nullCount = 0;
         }
 
-        private void Count(T item, int delta)
+        private void Track(T item, int delta)
         {
             if (item == null) { _nullCount += delta; return; }
             int count;
