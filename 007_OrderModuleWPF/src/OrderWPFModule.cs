@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using OpenExpressApp.WPF.SystemModule;
 
 namespace Order.Module.WPF
