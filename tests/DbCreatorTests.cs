@@ -171,9 +171,14 @@ namespace Tests
             sql = Write(new DbUpdater(WithItem(true), new RecordingAccesser()), WithItem(false));
             Assert.Contains("ALTER TABLE [Item]\r\n    DROP CONSTRAINT [FK_Item_Order]", sql);
 
-            var created = Write(new DbWriter(new RecordingAccesser()), WithItem(true));
+            var referencedLast = WithItem(true);
+            var order = referencedLast.Tables[0];
+            referencedLast.Tables.RemoveAt(0);
+            referencedLast.Tables.Add(order);
+            var created = Write(new DbWriter(new RecordingAccesser()), referencedLast);
             Assert.Contains("FOREIGN KEY ([OrderId]) REFERENCES [Order]([Id])", created);
             Assert.True(created.IndexOf("CREATE TABLE [Order]") < created.IndexOf("CREATE TABLE [Item]"));
+            Assert.True(created.IndexOf("DROP Table [Item]") < created.IndexOf("DROP Table [Order]"));
         }
 
         [Fact]
