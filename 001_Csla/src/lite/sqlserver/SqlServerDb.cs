@@ -74,13 +74,17 @@ namespace lite.sqlserver
         private static string CachedSql(string kind, Type type, Func<string> generate)
         {
             string key = kind + ":" + type.FullName;
-            string sql = SqlCache.Get(key);
-            if (sql == null)
+            // The WPF part loads lists off the UI thread, so the cache is shared by threads.
+            lock (SqlCache)
             {
-                sql = generate();
-                SqlCache.Put(key, sql);
+                string sql = SqlCache.Get(key);
+                if (sql == null)
+                {
+                    sql = generate();
+                    SqlCache.Put(key, sql);
+                }
+                return sql;
             }
-            return sql;
         }
 
         private int Execute(string sql, object obj, IList<System.Reflection.PropertyInfo> columns, Query query)
