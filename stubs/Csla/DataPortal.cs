@@ -41,21 +41,7 @@ namespace Csla
         /// </summary>
         internal static void Update(Core.BusinessBase obj)
         {
-            if (obj.IsDeleted)
-            {
-                if (!obj.IsNew) Call(obj, "DataPortal_DeleteSelf");
-                obj.MarkNew();
-            }
-            else if (obj.IsNew)
-            {
-                Call(obj, "DataPortal_Insert");
-                obj.MarkOld();
-            }
-            else if (obj.IsDirty)
-            {
-                Call(obj, "DataPortal_Update");
-                obj.MarkOld();
-            }
+            Save(obj, "DataPortal_");
         }
 
         public static T CreateChild<T>(params object[] parameters)
@@ -93,20 +79,28 @@ namespace Csla
                 list.UpdateChildren(parameters);
                 return;
             }
-            var obj = (Core.BusinessBase)child;
+            Save((Core.BusinessBase)child, "Child_", parameters);
+        }
+
+        /// <summary>
+        /// Calls the object's DeleteSelf, Insert or Update method of the prefix as its state asks,
+        /// then marks it new after a delete and old after a save.
+        /// </summary>
+        private static void Save(Core.BusinessBase obj, string prefix, params object[] parameters)
+        {
             if (obj.IsDeleted)
             {
-                if (!obj.IsNew) Call(obj, "Child_DeleteSelf", parameters);
+                if (!obj.IsNew) Call(obj, prefix + "DeleteSelf", parameters);
                 obj.MarkNew();
             }
             else if (obj.IsNew)
             {
-                Call(obj, "Child_Insert", parameters);
+                Call(obj, prefix + "Insert", parameters);
                 obj.MarkOld();
             }
             else if (obj.IsDirty)
             {
-                Call(obj, "Child_Update", parameters);
+                Call(obj, prefix + "Update", parameters);
                 obj.MarkOld();
             }
         }
