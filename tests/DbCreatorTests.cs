@@ -11,7 +11,7 @@ namespace Tests
 {
     public class DbCreatorTests
     {
-        const string LogFile = @"C:\DbWriter_Log.sql";
+        static readonly string LogFile = Path.Combine(Path.GetTempPath(), "DbWriter_Log.sql");
 
         /// <summary>
         /// Records the SQL it is asked to run; the batch containing "FAIL" throws.
@@ -175,8 +175,11 @@ namespace Tests
             var order = referencedLast.Tables[0];
             referencedLast.Tables.RemoveAt(0);
             referencedLast.Tables.Add(order);
+            var kindCode = AddTable(referencedLast, "Kind", ("Code", DbType.Int32, true)).Columns[0];
+            referencedLast.Tables[0].Columns.Add(new Column(DbType.Int32, "KindCode", referencedLast.Tables[0]) { ForeignConstraint = new ForeignConstraint(kindCode) });
             var created = Write(new DbWriter(new RecordingAccesser()), referencedLast);
             Assert.Contains("FOREIGN KEY ([OrderId]) REFERENCES [Order]([Id])", created);
+            Assert.Contains("FOREIGN KEY ([KindCode]) REFERENCES [Kind]([Code])", created);
             Assert.True(created.IndexOf("CREATE TABLE [Order]") < created.IndexOf("CREATE TABLE [Item]"));
             Assert.True(created.IndexOf("DROP Table [Item]") < created.IndexOf("DROP Table [Order]"));
         }

@@ -61,7 +61,7 @@ namespace DBCreator.Core.CSLA
 
         void Load()
         {
-            _pairs = new List<Pair>();
+            var pairs = new List<Pair>();
             foreach (var type in _typeFinder.GetTypes())
             {
                 // Every type must carry lite.TableAttribute. If one lacks it, the [0] index
@@ -70,8 +70,10 @@ namespace DBCreator.Core.CSLA
                 // A null Name falls back to the class name, and a null Schema falls back to an
                 // empty string.
                 var table = new Table(attr.Name ?? type.Name, attr.Schema ?? string.Empty, _db);
-                _pairs.Add(new Pair(type, table));
+                pairs.Add(new Pair(type, table));
             }
+            // Set only once every type has its table, so a failed load is tried again.
+            _pairs = pairs;
         }
 
         IList<Pair> Pairs

@@ -156,7 +156,7 @@ namespace DBCreator.Core.MetaData
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return StringComparer.CurrentCultureIgnoreCase.GetHashCode(this.Name ?? string.Empty);
         }
 
         /// <summary>

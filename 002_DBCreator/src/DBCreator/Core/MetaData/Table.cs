@@ -125,7 +125,7 @@ namespace DBCreator.Core.MetaData
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return StringComparer.CurrentCultureIgnoreCase.GetHashCode(Name ?? string.Empty);
         }
 
         public override string ToString()

@@ -24,7 +24,7 @@ namespace DBCreator.Core.SQL2005
         /// <summary>
         /// 记log文g
         /// </summary>
-        private static readonly string _logFileName = @"C:\DbWriter_Log.sql";
+        private static readonly string _logFileName = Path.Combine(Path.GetTempPath(), "DbWriter_Log.sql");
 
         /// <summary>
         /// 构造函数。
@@ -129,9 +129,8 @@ namespace DBCreator.Core.SQL2005
             foreach (Column column in fks)
             {
                 ForeignConstraint fk = column.ForeignConstraint;
-                // The reference always targets a column named Id on the PK table, unlike
-                // GenerateAddFK which uses the real PK column name.
-                buffer.AppendFormat("\r\n    FOREIGN KEY ([{0}]) REFERENCES [{1}]([Id])", column.Name, fk.PKTable.Name);
+                // The reference targets the PK column's real name, as GenerateAddFK does.
+                buffer.AppendFormat("\r\n    FOREIGN KEY ([{0}]) REFERENCES [{1}]([{2}])", column.Name, fk.PKTable.Name, fk.PKColumn.Name);
                 if (fk.NeedDeleteCascade)
                 {
                     buffer.Append(" ON DELETE CASCADE");

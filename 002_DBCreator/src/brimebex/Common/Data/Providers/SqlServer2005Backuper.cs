@@ -13,11 +13,11 @@ namespace brimebex.Common.Data.Providers
         }
 
         /// <summary>
-        /// Supplies "bdid" as the database id column name for the base backuper.
+        /// Supplies "dbid" as the database id column name for the base backuper.
         /// </summary>
         protected override string DatabaseIdColumnName
         {
-            get { return "bdid"; }
+            get { return "dbid"; }
         }
     }
 }
