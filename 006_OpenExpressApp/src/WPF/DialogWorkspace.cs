@@ -11,8 +11,8 @@ namespace OpenExpressApp.WPF
     public static class DialogWorkspace
     {
         /// <summary>
-        /// Tracks a single dialog. When a nested dialog returns, this is reset to null even if an
-        /// outer dialog is still open.
+        /// Tracks the innermost open dialog. When a nested dialog returns, the outer one is tracked
+        /// again.
         /// </summary>
         private static ViewDialog _currentDialog = null;
 
@@ -97,11 +97,12 @@ namespace OpenExpressApp.WPF
                     e.Cancel = !validationAction();
                 }
             };
+            var outerDialog = _currentDialog;
             _currentDialog = dialog;
             // ShowDialog blocks until the dialog closes, so the dialog can be closed from
             // elsewhere only during this call.
             var result = dialog.ShowDialog();
-            _currentDialog = null;
+            _currentDialog = outerDialog;
             return result;
         }
 

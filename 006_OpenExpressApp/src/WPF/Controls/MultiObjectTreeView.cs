@@ -270,7 +270,7 @@ namespace OpenExpressApp.WPF.Controls
             {
 
                 //如果没加载下级节点，又允许懒惰的方式来设定节点间关系
-                if (_lazyTreeNodeRelation && treeNode.HasItems && GetChildrenNodes(treeNode.Header as ITreeNode).Count == 0)
+                if (_lazyTreeNodeRelation && treeNode.HasItems && (treeNode.Header as ITreeNode).ChildrenNodes.Count == 0)
                 {
                     string promat = (treeNode.Header as ITreeNode).Id.ToString();
                     foreach (ITreeNode item in _itemsSource)
@@ -383,8 +383,8 @@ namespace OpenExpressApp.WPF.Controls
 
         /// <summary>
         /// Detaches the view item from its parent, or for a root removes the data from Roots. Does
-        /// nothing when no view item was ever created for the item. The selection list is left as
-        /// it is.
+        /// nothing when no view item was ever created for the item. The item also leaves the
+        /// selection list.
         /// </summary>
         public void RemoveNode(BusinessBase item)
         {
@@ -407,6 +407,7 @@ namespace OpenExpressApp.WPF.Controls
                     _ignoreItems_CollectionChanged = false;
                 }
                 _objectItems.Remove(itemKey);
+                _selectedItems.Remove(item);
             }
         }
 
@@ -642,12 +643,12 @@ namespace OpenExpressApp.WPF.Controls
 
         private bool CtrlPressed
         {
-            get { return Keyboard.IsKeyDown(Key.LeftCtrl); }
+            get { return Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl); }
         }
 
         private bool ShiftPressed
         {
-            get { return Keyboard.IsKeyDown(Key.LeftShift); }
+            get { return Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift); }
         }
 
         /// <summary>

@@ -67,9 +67,10 @@ namespace OpenExpressApp.Module.WPF.Editors
         {
             var data = ((IDataContext)View).Data as IEnumerable;
             var view = CollectionViewSource.GetDefaultView(data);        
-            // The group styles are rebuilt from nothing on every refresh so they do not pile up
-            // across calls.
+            // The group styles and descriptions are rebuilt from nothing on every refresh so they
+            // do not pile up across calls on the shared default view.
             _grid.GroupStyle.Clear();
+            view?.GroupDescriptions.Clear();
 
             // Grouping is applied only to lists of 400 items or fewer. Larger lists are shown
             // ungrouped.
