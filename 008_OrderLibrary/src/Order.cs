@@ -214,20 +214,20 @@ namespace OrderLibrary
         [Transactional(TransactionalTypes.TransactionScope)]
         protected override void DataPortal_DeleteSelf()
         {
-            DataPortal_Delete(Id);
+            DataPortal_Delete(new SingleCriteria<Order, Guid>(Id));
         }
 
         /// <summary>
         /// Deletes object under transactional control.
         /// </summary>
         [Transactional(TransactionalTypes.TransactionScope)]
-        private void DataPortal_Delete(Guid id)
+        private void DataPortal_Delete(SingleCriteria<Order, Guid> criteria)
         {
             // delete the object from database.
             using (var manager = ConnectionManager<SqlConnection>.GetManager("BusinessDBName"))
             {
                 var db = OpenExpressApp.ORM.DbFactory.Instance.GetDb(manager.Connection);
-                db.Delete(typeof(Order), db.Query().Constrain("Id").Equal(id));
+                db.Delete(typeof(Order), db.Query().Constrain("Id").Equal(criteria.Value));
             }
         }
         #endregion

@@ -106,21 +106,11 @@ namespace Csla
         }
 
         /// <summary>
-        /// Finds the method for the arguments; a criteria that carries a Value is also tried as
-        /// that value, so DataPortal_Delete(Guid) is found for a SingleCriteria of a Guid.
+        /// Finds the method for the arguments.
         /// </summary>
         private static void Call(object obj, string methodName, params object[] args)
         {
             var method = MethodCaller.FindMethod(obj.GetType(), methodName, args);
-            if (method == null && args.Length == 1 && args[0] != null)
-            {
-                var valueProperty = args[0].GetType().GetProperty("Value");
-                if (valueProperty != null)
-                {
-                    args = new[] { valueProperty.GetValue(args[0], null) };
-                    method = MethodCaller.FindMethod(obj.GetType(), methodName, args);
-                }
-            }
             if (method == null) throw new MissingMethodException(obj.GetType().FullName, methodName);
 
             var transactional = method.GetCustomAttribute<TransactionalAttribute>();
