@@ -105,6 +105,9 @@ CREATE TABLE [ProductType] ([Id] BLOB PRIMARY KEY, [ProductLineId] BLOB NOT NULL
             full.Save();
             Assert.Equal(0, Count("ProductLine"));
             Assert.Equal(0, Count("ProductType"));
+
+            ProductLine.Delete(ProductLine.New().Save().Id);
+            Assert.Equal(0, Count("ProductLine"));
         }
 
         [Fact]

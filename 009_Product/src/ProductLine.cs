@@ -200,15 +200,15 @@ namespace Product
         [Transactional(TransactionalTypes.TransactionScope)]
         protected override void DataPortal_DeleteSelf()
         {
-            DataPortal_Delete(Id);
+            DataPortal_Delete(new SingleCriteria<ProductLine, Guid>(Id));
         }
         [Transactional(TransactionalTypes.TransactionScope)]
-        private void DataPortal_Delete(Guid id)
+        private void DataPortal_Delete(SingleCriteria<ProductLine, Guid> criteria)
         {
             using (var dbManager = ConnectionManager<SqlConnection>.GetManager("BusinessDBName"))
             {
                 var db = DbFactory.Instance.GetDb(dbManager.Connection);
-                db.Delete(typeof(ProductLine), db.Query().Constrain("Id").Equal(id));
+                db.Delete(typeof(ProductLine), db.Query().Constrain("Id").Equal(criteria.Value));
             }
         }
         #endregion
