@@ -40,9 +40,9 @@ namespace lite.sqlserver
             }
             else
             {
-                // Eviction tests equality with size, so after Size shrinks below Count the cache
-                // stays over capacity.
-                if (list.Count == size)
+                // Evicts until there is room, so after Size shrinks below Count the cache comes
+                // back down to Size.
+                while (list.Count >= size)
                 {
                     LinkedListNode<T> last = list.Last;
                     list.RemoveLast();
