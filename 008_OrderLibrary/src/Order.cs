@@ -72,7 +72,7 @@ namespace OrderLibrary
             var orderItems = OrderItems.NewChild();
             // The items go into a new list instead of reusing the old object's list, so the two
             // orders do not share one collection.
-            orderItems.AddRange((oldObject as Order).OrderItems);
+            orderItems.AddRange(obj.OrderItems);
             LoadProperty(OrderItemsProperty, orderItems);
 
             ////UI对象

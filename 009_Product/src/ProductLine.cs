@@ -96,7 +96,7 @@ namespace Product
             // The old items are copied into a new child list, so this object does not share the
             // old object's list instance.
             var childProductTypes = Product.ProductTypes.NewChild();
-            childProductTypes.AddRange((oldObject as ProductLine).ProductTypes);
+            childProductTypes.AddRange(o.ProductTypes);
             this.LoadProperty<ProductTypes>(ProductTypesProperty, childProductTypes);
 
             return base.MergeOldObject(oldObject);

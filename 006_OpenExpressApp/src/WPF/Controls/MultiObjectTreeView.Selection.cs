@@ -68,27 +68,27 @@ namespace OpenExpressApp.WPF.Controls
 
         private FrameworkElementFactory GenerateFrameworkElementFactory()
         {
-            FrameworkElementFactory ElementFactory = new FrameworkElementFactory(typeof(Border));
+            FrameworkElementFactory elementFactory = new FrameworkElementFactory(typeof(Border));
             // The tree's border thickness is read once, when the template is built. Later changes
             // to Tree.BorderThickness do not reach this column.
-            ElementFactory.SetValue(Border.BorderThicknessProperty, Tree.BorderThickness);
-            ElementFactory.SetValue(Border.BorderBrushProperty, Brushes.Silver);
-            ElementFactory.SetValue(FrameworkElement.MarginProperty, OpenExpressApp.Module.WPF.Tree.ElementMargin);
+            elementFactory.SetValue(Border.BorderThicknessProperty, Tree.BorderThickness);
+            elementFactory.SetValue(Border.BorderBrushProperty, Brushes.Silver);
+            elementFactory.SetValue(FrameworkElement.MarginProperty, OpenExpressApp.Module.WPF.Tree.ElementMargin);
             FrameworkElementFactory factoryInBorder = GenerateElementFactoryInBorder();
-            ElementFactory.AppendChild(factoryInBorder);
-            return ElementFactory;
+            elementFactory.AppendChild(factoryInBorder);
+            return elementFactory;
         }
 
         private FrameworkElementFactory GenerateElementFactoryInBorder()
         {
-            FrameworkElementFactory ElementFactory = new FrameworkElementFactory(typeof(AlertCheckBox));
+            FrameworkElementFactory elementFactory = new FrameworkElementFactory(typeof(AlertCheckBox));
             // The path resolves against each row's DataContext, the business object. Every item
             // type shown needs an IsSelected property for the box to show its state.
             Binding bindIsChecked = new Binding(BindingPropertyName);
-            ElementFactory.SetBinding(ToggleButton.IsCheckedProperty, bindIsChecked);
-            ElementFactory.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
-            ElementFactory.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
-            return ElementFactory;
+            elementFactory.SetBinding(ToggleButton.IsCheckedProperty, bindIsChecked);
+            elementFactory.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
+            elementFactory.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
+            return elementFactory;
         }
 
         private static string BindingPropertyName

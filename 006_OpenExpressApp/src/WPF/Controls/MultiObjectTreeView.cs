@@ -192,7 +192,7 @@ namespace OpenExpressApp.WPF.Controls
         {
             ICollection<BusinessBase> items = new List<BusinessBase>();
             //从按树结构设置的数据中取得子节点
-            if (_rootIsTree && (parent).GetType() == RootType)
+            if (_rootIsTree && parent.GetType() == RootType)
             {
                 foreach (ITreeNode node in GetChildrenNodes(parent as ITreeNode))
                 {
@@ -245,7 +245,7 @@ namespace OpenExpressApp.WPF.Controls
         protected override bool HasChildItems(BusinessBase parent)
         {
             //如果是树结构设置的对象
-            if (_rootIsTree && (parent).GetType() == RootType)
+            if (_rootIsTree && parent.GetType() == RootType)
             {
                 object id = GetTreeId(parent);
                 foreach (ITreeNode node in _itemsSource)
@@ -272,11 +272,10 @@ namespace OpenExpressApp.WPF.Controls
                 //如果没加载下级节点，又允许懒惰的方式来设定节点间关系
                 if (_lazyTreeNodeRelation && treeNode.HasItems && (treeNode.Header as ITreeNode).ChildrenNodes.Count == 0)
                 {
-                    string promat = (treeNode.Header as ITreeNode).Id.ToString();
                     foreach (ITreeNode item in _itemsSource)
                     {
-                        object rel = item.Pid;
-                        if (rel != null && object.Equals(rel, (treeNode.Header as ITreeNode).Id))
+                        object pid = item.Pid;
+                        if (pid != null && object.Equals(pid, (treeNode.Header as ITreeNode).Id))
                         {
                             item.ParentNode = treeNode.Header as ITreeNode;
                         }
@@ -314,7 +313,7 @@ namespace OpenExpressApp.WPF.Controls
         protected override TreeViewItem EnsureNodeIsVisible(BusinessBase item)
         {
             //没有加载过时，加载item所在根节点结果集中对应的那个节点，其它节点不加载，而节点以下的所有节点如果展开时会加载（调用OnNodeExpanded），
-            if ((item) is ITreeNode)
+            if (item is ITreeNode)
             {
                 EnsureNodeLoaded(item);
 
@@ -394,7 +393,7 @@ namespace OpenExpressApp.WPF.Controls
 
             if (_objectItems.TryGetValue(itemKey, out node))
             {
-                if ((node.Parent) is TreeViewItem)
+                if (node.Parent is TreeViewItem)
                 {
                     (node.Parent as TreeViewItem).Items.Remove(node);
                 }
@@ -456,7 +455,7 @@ namespace OpenExpressApp.WPF.Controls
             // Loads the parent chain first, then re-expands the parent so the child's view item
             // gets created. For tree nodes, the parent is the first source item whose id equals
             // Pid. Otherwise it is the first root whose child list holds an item with the same id.
-            if ((nodeData) == null) throw new ArgumentNullException("nodeData");
+            if (nodeData == null) throw new ArgumentNullException("nodeData");
 
             object itemKey = GetTreeId(nodeData);
             //如果对象已经加载到内存中，则直接返回
@@ -464,7 +463,7 @@ namespace OpenExpressApp.WPF.Controls
             {
                 BusinessBase parentModel = null;
                 //从结果集中都到对应的数据对象
-                if ((nodeData) is ITreeNode)
+                if (nodeData is ITreeNode)
                 {
                     object relKey = (nodeData as ITreeNode).Pid;
                     if (relKey != null)
@@ -700,8 +699,8 @@ namespace OpenExpressApp.WPF.Controls
             // level. Anchor index 5 and clicked index 2 select 2 to 5 inclusive.
             if (ShiftPressed && _shiftStart != null)
             {
-                TreeListViewItem shiftItem = _shiftStart.Parent as TreeListViewItem;
-                IList children = shiftItem == null ? Roots.Select(m => GetItemByData(m)).ToArray() : shiftItem.Items;
+                TreeListViewItem shiftParent = _shiftStart.Parent as TreeListViewItem;
+                IList children = shiftParent == null ? Roots.Select(m => GetItemByData(m)).ToArray() : shiftParent.Items;
                 int start = children.IndexOf(_shiftStart);
                 int end = children.IndexOf(item);
 
@@ -782,20 +781,20 @@ namespace OpenExpressApp.WPF.Controls
         {
             switch (e.Key)
             {
-                case System.Windows.Input.Key.Tab:
+                case Key.Tab:
                     OnTabKeyDown(e);
                     break;
-                case System.Windows.Input.Key.Return:
+                case Key.Return:
                     OnEnterKeyDown(e);
                     break;
-                case System.Windows.Input.Key.Left:
-                case System.Windows.Input.Key.Up:
-                case System.Windows.Input.Key.Right:
-                case System.Windows.Input.Key.Down:
+                case Key.Left:
+                case Key.Up:
+                case Key.Right:
+                case Key.Down:
                     OnArrowKeyDown(e);
                     break;
-                case System.Windows.Input.Key.LeftShift:
-                case System.Windows.Input.Key.RightShift:
+                case Key.LeftShift:
+                case Key.RightShift:
                     OnShiftKeyDown();
                     break;
                 case Key.End:
@@ -841,7 +840,7 @@ namespace OpenExpressApp.WPF.Controls
             if (element != null)
             {
                 e.Handled = true;
-                FocusNavigationDirection direction = (shift) ? FocusNavigationDirection.Previous : FocusNavigationDirection.Next;
+                FocusNavigationDirection direction = shift ? FocusNavigationDirection.Previous : FocusNavigationDirection.Next;
                 TraversalRequest request = new TraversalRequest(direction);
                 request.Wrapped = true;
                 element.MoveFocus(request);
@@ -901,7 +900,7 @@ namespace OpenExpressApp.WPF.Controls
         public static object GetTreeId(BusinessBase model)
         {
             if (model == null) throw new ArgumentNullException("model");
-            if ((model) is ITreeNode)
+            if (model is ITreeNode)
             {
                 return (model as ITreeNode).Id;
             }

@@ -99,9 +99,9 @@ namespace DBCreator.Core.MetaData
             foreach (var col in newTable.Columns)
             {
                 // The same-named column in oldTable, or null when the column is new.
-                var newCol = oldTable.FindColumnByName(col.Name);
+                var oldCol = oldTable.FindColumnByName(col.Name);
                 ColumnChangeRecord cr = null;
-                if (newCol == null)
+                if (oldCol == null)
                 {
                     cr = new ColumnChangeRecord(newTable.Name, col.Name, ChangeType.Added);
                     result.ColumnsChanged.Add(cr);
@@ -109,7 +109,7 @@ namespace DBCreator.Core.MetaData
                 else
                 {
                     // Null means the two columns do not differ.
-                    cr = ColumnChangeRecord.Distinguish(col, newCol);
+                    cr = ColumnChangeRecord.Distinguish(col, oldCol);
                     if (cr != null)
                     {
                         result.ColumnsChanged.Add(cr);

@@ -92,8 +92,7 @@ namespace DBCreator.Core.SQL2005
                 // Reversed so the drop order mirrors the creation order, as in the base class.
                 foreach (TableChangeRecord record in Enumerable.Reverse(changeSet.Removed))
                 {
-                    string tableName = record.Name;
-                    GenerateDropSQL(tableName);
+                    GenerateDropSQL(record.Name);
                 }
             }
         }
@@ -274,8 +273,8 @@ namespace DBCreator.Core.SQL2005
                             case ChangeType.Removed:
                                 // For a removed relation the constraint name comes from the old
                                 // column, because the new column no longer has one.
-                                Column column2 = _oldTable.FindColumnByName(column.Name);
-                                GenerateDropFK(column2);
+                                Column oldColumn = _oldTable.FindColumnByName(column.Name);
+                                GenerateDropFK(oldColumn);
                                 GenerateGO();
                                 break;
                             case ChangeType.Modified:

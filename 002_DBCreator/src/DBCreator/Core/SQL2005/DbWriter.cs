@@ -22,7 +22,7 @@ namespace DBCreator.Core.SQL2005
         private bool _continueOnDbError = true;
 
         /// <summary>
-        /// 记log文g
+        /// 记log文件
         /// </summary>
         private static readonly string _logFileName = Path.Combine(Path.GetTempPath(), "DbWriter_Log.sql");
 
@@ -56,9 +56,7 @@ namespace DBCreator.Core.SQL2005
             // Clears the buffer first so a second Write does not resend earlier SQL.
             ClearSQL();
             GenerateSQL(database);
-            string sql = ToString();
-            Result result = ExecuteBatchSql(sql);
-            return result;
+            return ExecuteBatchSql(ToString());
         }
 
         /// <summary>

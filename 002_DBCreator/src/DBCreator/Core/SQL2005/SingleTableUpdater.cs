@@ -33,10 +33,10 @@ namespace DBCreator.Core.SQL2005
         /// </summary>
         /// <param name="database"></param>
         /// <returns></returns>
-        public override brimebex.Common.Result Write(MetaData.DataBase database)
+        public override Result Write(DataBase database)
         {
             Assert.IsNotNull(database);
-            brimebex.Common.Result result = this.CouldUpdate(database);
+            Result result = this.CouldUpdate(database);
             if (!result.Success)
             {
                 return result;
@@ -44,26 +44,25 @@ namespace DBCreator.Core.SQL2005
             return base.Write(database);
         }
 
-        private brimebex.Common.Result CouldUpdate(DataBase database)
+        private Result CouldUpdate(DataBase database)
         {
             // Reached with an empty name, since the constructor only rejects null.
             if (string.IsNullOrEmpty(_tableName))
             {
-                return new brimebex.Common.Result("没有指定表名！");
+                return new Result("没有指定表名！");
             }
             DatabaseChangeSet changeSet = DatabaseChangeSet.Distinguish(database, _orginalDb);
             TableChangeRecord record = changeSet.FindRecordByTableName(_tableName);
             // Every branch returns success, so this only blocks a missing table name.
             if (record == null)
             {
-                return new brimebex.Common.Result(true);
+                return new Result(true);
             }
             if (record.ChangeType != ChangeType.Modified)
             {
-                return new brimebex.Common.Result(true);
+                return new Result(true);
             }
-            brimebex.Common.Result result = new brimebex.Common.Result(true);
-            return result;
+            return new Result(true);
         }
     }
 }

@@ -19,7 +19,7 @@ namespace DBCreator.Core.SQL2005
         /// <summary>
         /// 构造函数。
         /// </summary>
-        /// <param name="buffer">指定一个 StringBuilder对象用于在生成SQL G过程中保存生成语出。如果为 null将会Q出异常。</param>
+        /// <param name="buffer">指定一个 StringBuilder对象用于在生成SQL过程中保存生成语句。如果为 null将会抛出异常。</param>
         public SqlGenerator(StringBuilder buffer)
         {
             Assert.IsNotNull(buffer);
@@ -35,7 +35,7 @@ namespace DBCreator.Core.SQL2005
         }
 
         /// <summary>
-        /// 获取内徏SQL语句的构造器
+        /// 获取内建SQL语句的构造器
         /// </summary>
         protected StringBuilder SqlBuffer
         {

@@ -32,7 +32,7 @@ namespace DBCreator.Core.SQL2005
         /// </summary>
         /// <param name="database"></param>
         /// <returns></returns>
-        public override Result Write(MetaData.DataBase database)
+        public override Result Write(DataBase database)
         {
             // With an empty list nothing is written or run and success is returned.
             if (this._tables.Length <= 0)
